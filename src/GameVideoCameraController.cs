@@ -106,6 +106,7 @@ public class GameVideoCameraController : MonoBehaviour
     public void StartShowCameras()
     {
         Debug.Log("Start Camera: " + IDCamera);
+        SaveController.IDLastShowedCamera = IDCamera;
         // The main view is switched off while any feed, or the empty-slot DefaultCamera, is shown.
         MainCamera.enabled = false;
         if (ActiveCameras[IDCamera] != null)

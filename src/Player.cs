@@ -255,8 +255,8 @@ public class Player : MonoBehaviour
 
 	public void StartFlashLightScenario (FlashLightScenarioState scenario)
 	{
-		// The scenario only runs while the flashlight is not on.
-		if (flashlight.stateFlashLight == FlashLightState.On)
+		// No new scenario while the noise scenario runs.
+		if (flashlight.stateFlashLight == FlashLightScenarioState.AnimNoise)
 			return;
 		flashlight.StartFlashLightScenario (scenario);
 	}
