@@ -20,12 +20,12 @@ public class Border : MonoBehaviour
 	/// </summary>
 	public bool OverlapPoint (Vector2 pnt)
 	{  
-		// The checks are strict, so points exactly on an edge do not count. They also use center
-		// alone, not the world bounds.
-		bool r = pnt.x < center.x + size.x / 2;
-		bool l = pnt.x > center.x - size.x / 2;
-		bool up = pnt.y < center.y + size.y / 2;
-		bool down = pnt.y > center.y - size.y / 2;
+		// The checks are strict, so points exactly on an edge do not count.
+		Bounds b = bounds;
+		bool r = pnt.x < b.max.x;
+		bool l = pnt.x > b.min.x;
+		bool up = pnt.y < b.max.y;
+		bool down = pnt.y > b.min.y;
 
 		return r && l && up && down;
 	}

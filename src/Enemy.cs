@@ -92,9 +92,8 @@ public class Enemy : MonoBehaviour
                     // The offset is 9 to 30 units on each axis, with the sign flipped for the
                     // whole vector half the time.
                     Vector3 Where = transform.position + new Vector3(UnityEngine.Random.Range(0.3f, 1f), 0f, UnityEngine.Random.Range(-1f, -0.3f)) * 30f * (UnityEngine.Random.Range(-1, 1) < 0 ? -1 : 1);
-                    // Random.Range with ints excludes the upper bound, so the last clip in the
-                    // array is never picked.
-                    RoarSourse.clip = RoarsAudioClips[UnityEngine.Random.Range(0, RoarsAudioClips.Length - 1)];
+                    // Random.Range with ints excludes the upper bound, so any clip may be picked.
+                    RoarSourse.clip = RoarsAudioClips[UnityEngine.Random.Range(0, RoarsAudioClips.Length)];
                     RoarSourse.Play();
                     WalkEnemy(Where);
                     stateEnemy = StateEnemy.WalkWithOutTarget;
@@ -282,7 +281,7 @@ public class Enemy : MonoBehaviour
         CheckPointMethod = null;
         Stay();
         stateEnemy = StateEnemy.StayWithTargetIsPlayer;
-        RoarSourse.clip = AttackAudioClips[UnityEngine.Random.Range(0, AttackAudioClips.Length - 1)];
+        RoarSourse.clip = AttackAudioClips[UnityEngine.Random.Range(0, AttackAudioClips.Length)];
         RoarSourse.Play();
         EndAnimationStep += PlayerScenarioStep3RunAway;
         anim.Play("attack");

@@ -36,9 +36,6 @@ public class GameController : MonoBehaviour
         player.SatietyChangeEvent += food => { NewValueSatietyEvent?.Invoke(food); };
         player.LightEnergyChangeEvent += FlashLightEnergyChanged;
 
-        // Adds DamageEvent and IDieEvent a second time, so each handler runs twice per event.
-        player.DamageEvent += PlayerGetDamageHandler;
-        player.IDieEvent += GameLose;
         player.PlayerFireFromPistolEvent += PressbFireAttack;
 
         // Init runs here and again in StartNewPlay.
@@ -52,6 +49,7 @@ public class GameController : MonoBehaviour
     public void StartNewPlay()
     {
         player.Init();
+        enemy.Init();
         // Starts at -1 because NextNight increments before use, giving night 0 first.
         level = -1;
         NextNight();
@@ -62,9 +60,9 @@ public class GameController : MonoBehaviour
     public void NextNight()
     {
         level++;
-        // Nights 0 to 5 are played; passing night 5 counts as a win.
-        if (level > 5) { GameComplete(); return; }
-        // Night length grows by a minute: night 0 lasts 240s, night 5 lasts 540s.
+        // Nights 0 to 4 are played, one a title; passing night 4 counts as a win.
+        if (level > 4) { GameComplete(); return; }
+        // Night length grows by a minute: night 0 lasts 240s, night 4 lasts 480s.
         Timer = (4 + level) * 60;
         gameGUIController.SayAboutNumberNight((int)level);
     }
@@ -130,9 +128,8 @@ public class GameController : MonoBehaviour
                 NextNight();
             }
 
-            // Divides by (5 + level) minutes while the timer starts from (4 + level), so the fill
-            // begins below 1: night 0 starts at 240/300 = 0.8.
-            NewValueTimerEvent?.Invoke(Timer / ((5 + level) * 60));
+            // Divides by the night's own length, so the bar starts full.
+            NewValueTimerEvent?.Invoke(Timer / ((4 + level) * 60));
         }
     }
 // set camera to viewed position
@@ -256,6 +253,7 @@ public class GameController : MonoBehaviour
             case 0:
                 gameGUIController.ShowPriceWindow("YOU'VE GOT FULL HEALTH");
                 player.AddHealth(100);
+                gameGUIController.gameGUIWindow.RefreshHP(player.GetHPFillAmount());
                 break;
             case 1:
                 gameGUIController.ShowPriceWindow("YOU'VE GOT FULL FOOD");
