@@ -41,9 +41,9 @@ public static class Scenes
 		main.LoadingWindow = Make ("LoadingWindow", canvas, active: false);
 		var window = main.mainWindow.transform;
 		var sound = Button ("bSound", window, main.mainWindow.Press_bSound).gameObject;
-		sound.AddComponent<Image> ();
+		var image = sound.AddComponent<Image> ();
 		main.mainWindow.bSound = sound.AddComponent<bSoundMusic> ();
-		main.mainWindow.bSound.On = new Sprite { name = "SoundOn" };
+		image.sprite = main.mainWindow.bSound.On = new Sprite { name = "SoundOn" };
 		main.mainWindow.bSound.Off = new Sprite { name = "SoundOff" };
 		Button ("bPlay", window, main.PressPlay);
 		Button ("bClose", window, main.PressClose);
