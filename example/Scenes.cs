@@ -119,8 +119,8 @@ public static class Scenes
 		hud.HP.main_fill = Add<Image> ("HPFill", hud.HP.transform);
 		hud.HP.aux_fill = Add<Image> ("HPTrail", hud.HP.transform);
 		hud.HP.animation_speed = 1f;
-		hud.Satiety = Add<Image> ("Satiety", hud.transform);
-		hud.Energy = Add<Image> ("Energy", hud.transform);
+		hud.Satiety = Add<Image> ("FoodBar", hud.transform);
+		hud.Energy = Add<Image> ("EnergyBar", hud.transform);
 		hud.TimerBar = Add<Image> ("TimerBar", hud.transform);
 		hud.HPpulsar = hud.HP.gameObject.AddComponent<Animator> ();
 		hud.SatietyPulsar = hud.Satiety.gameObject.AddComponent<Animator> ();
