@@ -179,6 +179,7 @@ public class GameTests : Play
 	[Fact]
 	public void CameraPoolEmptiesAndTheTvWrapsOverEmptySlots ()
 	{
+		SaveController.IDLastShowedCamera = 0;
 		Game ();
 		var cameras = Get<GameVideoCameraController> ("GameVideoCameraController");
 		for (int i = 0; i < 4; i++)
