@@ -16,6 +16,7 @@ public abstract class Play : IDisposable
 	{
 		Console.SetOut (log);
 		Time.timeScale = 1;
+		Engine.quit = false;
 		DOTween.running.Clear ();
 		foreach (var axis in new [] { "Mouse X", "Mouse Y", "Horizontal", "Vertical" })
 			CrossPlatformInputManager.SetAxis (axis, 0);
