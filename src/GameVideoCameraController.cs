@@ -61,6 +61,7 @@ public class GameVideoCameraController : MonoBehaviour
         camera.gameObject.SetActive(false);
         ActiveCameras[camera.IDCamera - 1] = null;
         Cameras.Add(camera);
+        CameraCount.text = Cameras.Count.ToString();
     }
 
     /// <summary>

@@ -170,6 +170,7 @@ public class GameTests : Play
 		Assert.False (placed.gameObject.activeSelf);
 		Assert.Null (cameras.ActiveCameras [0]);
 		Assert.Equal (3, cameras.Cameras.Count);
+		Assert.Equal ("3", cameras.CameraCount.text);
 		player.transform.position = new Vector3 (50, 0, 50);
 		Wait (0.02f);
 		Run ("click bSetCamera");
