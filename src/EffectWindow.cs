@@ -38,6 +38,8 @@ public class EffectWindow : MonoBehaviour
 
     public void ShowDeath()
     {
+        // A running shake would switch player control back on when it ends.
+        StopCoroutine("CoroutineSakeCamera");
         PersanController.enabled = false;
         StartCoroutine("CoroutineShowDeath");
     }
@@ -102,9 +104,8 @@ public class EffectWindow : MonoBehaviour
                 {
                     break;
                 }
-                // Lerping toward 0.6 never reaches 0.8, so if alpha starts below 0.8 this loop
-                // keeps running.
-                tempColor.a = Mathf.Lerp(tempColor.a, 0.6f, Time.deltaTime);
+                // Lerping toward 1 passes 0.8, where the loop ends.
+                tempColor.a = Mathf.Lerp(tempColor.a, 1f, Time.deltaTime);
                 DamageImage.color = tempColor;
                 yield return new WaitForEndOfFrame();
             }

@@ -208,11 +208,16 @@ public class Player : MonoBehaviour
 
 	public void Damage ()
 	{
-		// Each hit costs 10 HP; hp is not clamped here, and with no death handler subscribed the
-		// damage event is raised instead.
+		// Each hit costs 10 HP; with no death handler subscribed the damage event is raised
+		// instead. A dead player takes no more hits.
+		if (IDie)
+			return;
 		hp -= 10;
 		if (hp <= 0 && IDieEvent != null)
 		{
+			hp = 0;
+			IDie = true;
+			Death ();
 			IDieEvent ();
 		} else
 		{

@@ -149,10 +149,18 @@ public class MonsterTests : Play
 		Assert.Equal (0.9f, Get<GameGUIWindows> ("GameGUIWindows").HP.Value);
 		player.Damage ();
 		Assert.Equal ("Pulsar", Get<GameGUIWindows> ("GameGUIWindows").HPpulsar.state);
-		player.hp = 10;
+		player.hp = 20;
+		player.Damage ();
+		Wait (0.1f);
 		player.Damage ();
 		Assert.Equal (1, Count (log.ToString (), "YouLose"));
 		Assert.True (Open ("LoseWindow"));
+		Assert.Null (player.pistol.transform.parent);
+		float food = player.food;
+		Wait (1f);
+		player.Damage ();
+		Assert.Equal ((0f, food, false), (player.hp, player.food, player.fps.enabled));
+		Assert.Equal (1, Count (log.ToString (), "YouLose"));
 	}
 
 	[Fact]
