@@ -342,6 +342,7 @@ public class Enemy : MonoBehaviour
     public void CameraScenarioStep2()
     {
         CheckPointMethod = null;
+        stateEnemy = StateEnemy.StayWithTargetIsCamera;
         anim.SetBool("Run", false);
         agent.speed = 0;
         anim.Play("playerkill");

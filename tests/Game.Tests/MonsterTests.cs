@@ -65,7 +65,9 @@ public class MonsterTests : Play
 		enemy.transform.position = new Vector3 (-2, 0, 8);
 		Wait (3.1f);
 		Assert.Equal (enemy.PositionHand, placed.transform.parent);
+		var at = enemy.transform.position;
 		Wait (2f);
+		Assert.Equal (at, enemy.transform.position);
 		Assert.Equal (Color.red, placed.DLNV.color);
 		Wait (4f);
 		Assert.True (placed == null);
