@@ -59,6 +59,7 @@ public class GameVideoCameraController : MonoBehaviour
     public void RemoveCamera(GameVideoCamera camera)
     {
         camera.gameObject.SetActive(false);
+        camera.CameraDestroyEvent -= CameraWasDestroy;
         ActiveCameras[camera.IDCamera - 1] = null;
         Cameras.Add(camera);
         CameraCount.text = Cameras.Count.ToString();

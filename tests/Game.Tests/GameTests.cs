@@ -175,6 +175,10 @@ public class GameTests : Play
 		Wait (0.02f);
 		Run ("click bSetCamera");
 		Assert.Equal (3, cameras.Cameras.Count);
+		for (int i = 0; i < 3; i++)
+			cameras.SetCameraToPosition (Vector3.zero, Quaternion.identity);
+		placed.CameraDestroy ();
+		Assert.Equal ("1", cameras.CameraCount.text);
 	}
 
 	[Fact]
