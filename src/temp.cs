@@ -34,7 +34,8 @@ public class temp : MonoBehaviour
 								found = true;
 							} else
 								found = false;
-						}
+						} else
+							found = false;
 					}
 				} 
 			}
