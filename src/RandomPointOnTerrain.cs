@@ -87,10 +87,10 @@ public class RandomPointOnTerrain : MonoBehaviour
 		topCollider.tag = "NotPass";
 
 		GameObject downCollider = new GameObject ("downCollider");
-		BoxCollider downColС = downCollider.AddComponent<BoxCollider> ();
-		downColС.size = rend.bounds.size.SetZ (100);
-		downColС.size = downColС.size.SetY (downColС.size.y * 2);
-		downCollider.transform.position = rend.bounds.center.SetZ (rend.bounds.min.z + downColС.size.z / 2);
+		BoxCollider downColC = downCollider.AddComponent<BoxCollider> ();
+		downColC.size = rend.bounds.size.SetZ (100);
+		downColC.size = downColC.size.SetY (downColC.size.y * 2);
+		downCollider.transform.position = rend.bounds.center.SetZ (rend.bounds.min.z + downColC.size.z / 2);
 		downCollider.transform.SetParent (this.transform);
 		downCollider.tag = "NotPass";
 	}
