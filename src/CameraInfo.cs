@@ -33,7 +33,7 @@ public class CameraInfo : MonoBehaviour
         {
             // Width is the height times the aspect ratio; an orthographic size of 5 at 16:9 gives
             // 10 by about 17.8.
-            float camAspect = (float)cam.pixelWidth / (float)cam.pixelHeight;
+            float camAspect = (float)cam.pixelWidth / cam.pixelHeight;
             // This reads Camera.main rather than cam, so the size comes from the main camera.
             float camH = Camera.main.orthographicSize * 2;
             Vector3 vectorSize = new Vector3(camAspect * camH, camH, 0);

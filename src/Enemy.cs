@@ -203,7 +203,7 @@ public class Enemy : MonoBehaviour
             if (Vector3.Distance(transform.position.SetY(0f), player.transform.position.SetY(0f)) < 30f)
             {
                 Debug.Log("Monster See PLayer");
-                ActualTransform = player.transform.transform;
+                ActualTransform = player.transform;
                 StartScenarioRunToPlayer();
                 if (UnityEngine.Random.value > 0.5f)
                 {
@@ -261,7 +261,7 @@ public class Enemy : MonoBehaviour
         StopCoroutine("WalkWithoutTarget");
         Stay();
         // Speed is 0 here, so the destination only turns the agent while the rage animation plays.
-        agent.destination = ActualTransform.transform.position;
+        agent.destination = ActualTransform.position;
         EndAnimationStep += PlayerScenarioStep1;
         anim.Play("rage");
         RoarSourse.clip = RageAudioClip;
@@ -324,7 +324,7 @@ public class Enemy : MonoBehaviour
     {
         StopCoroutine("WalkWithoutTarget");
         Stay();
-        agent.destination = ActualTransform.transform.position;
+        agent.destination = ActualTransform.position;
         EndAnimationStep += CameraScenarioStep1;
         anim.Play("rage");
         RoarSourse.clip = RageAudioClip;

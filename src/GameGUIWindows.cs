@@ -51,7 +51,7 @@ public class GameGUIWindows : BaseWindow
 		AdsWrapper.ShowAdsMaybe (0.4f, AdsWrapper.AdType.Video);
 		if (PressPauseEvent != null)
 		{
-			PressPauseEvent (true); ;
+			PressPauseEvent (true);
 		}
 	}
 

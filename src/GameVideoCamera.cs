@@ -78,7 +78,7 @@ public class GameVideoCamera : MonoBehaviour
 
     public void DefaultLight()
     {
-        DLNV.color = (Color32)new Color32(0, 255, 12, 255);
+        DLNV.color = new Color32(0, 255, 12, 255);
         DLNV.intensity = 5.02f;
     }
     public void Damaging()

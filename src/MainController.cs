@@ -13,10 +13,7 @@ public class MainController : MonoBehaviour
         {
             StaticData.Init();
         }
-        // Assignment inside the condition stores the first-play flag for Start.
-        if (first = SaveController.IsFirstPlay)
-        {
-        }
+        first = SaveController.IsFirstPlay;
         mainWindow.Init();
     }
 
