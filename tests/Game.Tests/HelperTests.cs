@@ -162,12 +162,12 @@ public class HelperTests : Play
 			water.center = new Vector3 (0, 0.5f, 0);
 			water.size = new Vector3 (500, 1, 1000);
 			Make<RandomPointOnTerrain> ("Island").gameObject.AddComponent<MeshRenderer> ().bounds = new Bounds (new Vector3 (0, 0, 0), new Vector3 (1000, 10, 1000));
-			var trees = Make<temp> ("Trees");
+			var trees = Make<RandomPlacer> ("Trees");
 			trees.TagNeed = "Tree";
 			tree = new GameObject ("Tree") { tag = "Tree" }.transform;
 			tree.SetParent (trees.transform);
 		});
-		Run ("menu Trees adas");
+		Run ("menu Trees PlaceChildrenRandomly");
 		Assert.Equal (100f, tree.position.y);
 		Assert.True (Mathf.Abs (tree.position.x) > 250);
 		var point = RandomPointOnTerrain.current.GetRandomPositionOnTerrain ();

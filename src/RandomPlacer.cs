@@ -1,14 +1,14 @@
 using UnityEngine;
 using UnityEngine.AI;
 
-public class temp : MonoBehaviour
+public class RandomPlacer : MonoBehaviour
 {
 	/// <summary>
 	/// Editor helper that moves every child tagged TagNeed to a random spot that is near the
 	/// NavMesh and not over water.
 	/// </summary>
-	[ContextMenu ("adas")]
-	public void addtempTree ()
+	[ContextMenu ("PlaceChildrenRandomly")]
+	public void PlaceChildrenRandomly ()
 	{
 		mychilds = gameObject.GetComponentsInChildren<Transform> (false);
 		for (int i = 0; i < mychilds.Length; i++)
